@@ -76,7 +76,7 @@ public class AdsManager : MonoBehaviour {
 	
 	/// <summary>
 	/// Skipped while the rate-us prompt is up so two overlays never stack. The "msc" counter is
-	/// only read here, so it must be incremented elsewhere.
+	/// incremented by PanelController on each map visit.
 	/// </summary>
 	public static void CheckShowAdMap(){
 		
@@ -193,8 +193,6 @@ public class AdsManager : MonoBehaviour {
 		bool applovinVideoReady = instance.applovinVideoReady;
 		bool chartBoostVideoReady = instance.chartboostVideoReady;
 		
-		// A Chartboost show does not clear chartboostVideoReady, so the next call may treat
-		// Chartboost as still ready.
 		if(instance.AdsCompanyConfig < 4){
 				if(!chartBoostVideoReady && applovinVideoReady){
   					AppLovin.ShowRewardedInterstitial();
@@ -203,6 +201,7 @@ public class AdsManager : MonoBehaviour {
 				}
 				if(chartBoostVideoReady && !applovinVideoReady){
 					Chartboost.showRewardedVideo(CBLocation.Default);
+					instance.chartboostVideoReady = false;
 					return;
 				}
 				if(!chartBoostVideoReady && !applovinVideoReady){  //if both not ready display which every one available purchased 
@@ -213,11 +212,12 @@ public class AdsManager : MonoBehaviour {
 					}
 					else{
 						Chartboost.showRewardedVideo(CBLocation.Default);
+						instance.chartboostVideoReady = false;
 					}
 					return;
 				}
 		} 
-		// Config 4 matches all three blocks below, so one call can start up to three videos.
+		// Config 4 takes the first block: one video from either network.
 		if(instance.AdsCompanyConfig == 1 || instance.AdsCompanyConfig == 4){
  			int showAd = UnityEngine.Random.Range(0, 2);
  			if(showAd == 0){
@@ -226,12 +226,14 @@ public class AdsManager : MonoBehaviour {
 			}
 			else{
 				Chartboost.showRewardedVideo(CBLocation.Default);
+				instance.chartboostVideoReady = false;
 			}
  		}
- 		if(instance.AdsCompanyConfig == 2 || instance.AdsCompanyConfig == 4){
+ 		else if(instance.AdsCompanyConfig == 2 || instance.AdsCompanyConfig == 4){
  			Chartboost.showRewardedVideo(CBLocation.Default);
+ 			instance.chartboostVideoReady = false;
  		}
-		if(instance.AdsCompanyConfig == 3 || instance.AdsCompanyConfig == 4){
+		else if(instance.AdsCompanyConfig == 3 || instance.AdsCompanyConfig == 4){
  			instance.applovinVideoReady = false;
 			AppLovin.ShowRewardedInterstitial();
  		}

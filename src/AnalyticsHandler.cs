@@ -4,7 +4,7 @@ using System;
 using System.Collections;
 
 public class AnalyticsHandler : MonoBehaviour {
-	public const string baseUrl = "https://stats.example/";
+	public string baseUrl = "https://stats.example/";
 	public static AnalyticsHandler instance;
 	/// <summary>
 	/// "1" marks the id as not yet fetched; GetAndroidId caches the real value over it.
@@ -124,10 +124,10 @@ public class AnalyticsHandler : MonoBehaviour {
 					}
 				}
 				
-				// Entries are appended, never cleared, so each hourly refresh adds the same
-				// entries again.
+				// The reply's entries replace the list, so each hourly refresh keeps one copy.
 				if(subArr[0] == "CP"){
 					JSONArray CPData = 	JSON.Parse(subArr[1]).AsArray;
+					CrossPromotion.instance.CPdatas.Clear();
 					
 					for(int j = 0; j < CPData.Count; j++){
 						CPdata dta = new CPdata();

@@ -151,13 +151,13 @@ namespace BubbleShooter
 
         /// <summary>
         /// Picks the aim with the most matches; if fewer than 2 it picks a random sample instead.
-        /// When the random start is 0 the countdown never hits 0 and Vector3.zero is returned.
+        /// The random countdown starts at 1, so it always lands on a sample.
         /// </summary>
         private Vector3 GetBestShootPosition(Dictionary<Vector3, int> xPosAndHitCount, out int maxHits)
         {
             int maxFound = 0;
             Vector3 bestPos = Vector3.zero;
-            int roundCounter = Random.Range(0, devisions);
+            int roundCounter = Random.Range(1, devisions);
             Vector3 fallbackPos = Vector3.zero;
             foreach (Vector3 pos in xPosAndHitCount.Keys)
             {

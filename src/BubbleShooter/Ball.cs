@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace BubbleShooter
+{
+    public class Ball : MonoBehaviour
+    {
+        public int type;
+        public GridBallCell GridCell;
+    }
+}

@@ -1,0 +1,5 @@
+// Stand-in for Unity's AudioClip: no sound is played.
+namespace UnityEngine {
+	public class AudioClip : Object {
+	}
+}
