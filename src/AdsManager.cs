@@ -62,14 +62,14 @@ public class AdsManager : MonoBehaviour {
  
 	/// <summary>
 	/// The persisted counter rises on every game over; GameAdCount 2 shows an ad on the 2nd, 4th,
-	/// 6th game over. GameAdCount 0 would throw on the modulo.
+	/// 6th game over. GameAdCount 0 shows none.
 	/// </summary>
 	public static void CheckShowGameOverAd(){
 		int gameOverCount = PlayerPrefs.GetInt("goc");
 		gameOverCount = gameOverCount + 1;
 		PlayerPrefs.SetInt("goc", gameOverCount);
 		
-		if(gameOverCount >= 2 && gameOverCount % instance.GameAdCount == 0){
+		if(gameOverCount >= 2 && instance.GameAdCount > 0 && gameOverCount % instance.GameAdCount == 0){
 			ShowInterstetial();
 		}
 	}
@@ -85,7 +85,7 @@ public class AdsManager : MonoBehaviour {
 		}
 		
 		int mapScreenCount = PlayerPrefs.GetInt("msc");
-		if(mapScreenCount >= 5 && mapScreenCount % instance.MapAdCount == 0){
+		if(mapScreenCount >= 5 && instance.MapAdCount > 0 && mapScreenCount % instance.MapAdCount == 0){
 			ShowInterstetial();
 		}
 	}
@@ -194,17 +194,17 @@ public class AdsManager : MonoBehaviour {
 		bool chartBoostVideoReady = instance.chartboostVideoReady;
 		
 		if(instance.AdsCompanyConfig < 4){
-				if(!chartBoostVideoReady && applovinVideoReady){
+				if(!chartBoostVideoReady && applovinVideoReady && instance.CanShowApplovin()){
   					AppLovin.ShowRewardedInterstitial();
   					instance.applovinVideoReady = false;
   					return;
 				}
-				if(chartBoostVideoReady && !applovinVideoReady){
+				if(chartBoostVideoReady && !applovinVideoReady && instance.CanShowChartboost()){
 					Chartboost.showRewardedVideo(CBLocation.Default);
 					instance.chartboostVideoReady = false;
 					return;
 				}
-				if(!chartBoostVideoReady && !applovinVideoReady){  //if both not ready display which every one available purchased 
+				if(!chartBoostVideoReady && !applovinVideoReady && instance.AdsCompanyConfig == 1){  //if both not ready display which every one available purchased 
 					int showAd = UnityEngine.Random.Range(0, 2);
  					if(showAd == 0){
 						AppLovin.ShowRewardedInterstitial();

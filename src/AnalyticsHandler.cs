@@ -12,7 +12,7 @@ public class AnalyticsHandler : MonoBehaviour {
 	string AndroidId =  "1";
 	public bool NewVersionAvailable = false;
 	
-	public string[] RateUsPhrases;
+	public string[] RateUsPhrases = new string[0];
 	
 	public bool RewardRateActive;
 	public int RewardRateTime;
@@ -96,7 +96,7 @@ public class AnalyticsHandler : MonoBehaviour {
 	
 	/// <summary>
 	/// Reply format: sections split by '^', each "KEY|payload". Any parse error aborts the
-	/// remaining sections and skips OnDataFinish, though OnDataStart has already fired.
+	/// remaining sections; OnDataFinish still fires.
 	/// </summary>
 	void AnalyzeStartupData(string data){
 		try{
@@ -166,6 +166,9 @@ public class AnalyticsHandler : MonoBehaviour {
 		}
 		catch(Exception){
 			Debug.LogError("ERROR : 5644");
+			if(OnDataFinish != null){
+				OnDataFinish();
+			}
 		}
 	}
 	

@@ -15,9 +15,9 @@ public class AdsTests : GameTest {
 		AdsManager.ShowRewardVideo(null);
 		Host.Frame(2.5f);
 		Host.Frame(0.5f);
-		// Chartboost is cached again by now, but not polled again yet.
+		// Chartboost is cached again by now, but not polled again yet; config 2 does not allow AppLovin.
 		AdsManager.ShowRewardVideo(null);
-		Assert.Equal(new[] { "Chartboost shows rewarded video", "AppLovin shows rewarded video" }, Host.Log.FindAll(line => line.Contains(" shows ")));
+		Assert.Equal(new[] { "Chartboost shows rewarded video", "Chartboost shows rewarded video" }, Host.Log.FindAll(line => line.Contains(" shows ")));
 	}
 
 	[Fact]
@@ -30,6 +30,8 @@ public class AdsTests : GameTest {
 		}
 		Assert.Equal(new[] { 0, 1, 1, 2 }, shown);
 		Assert.Equal(4, PlayerPrefs.GetInt("goc"));
+		AdsManager.instance.GameAdCount = 0;
+		AdsManager.CheckShowGameOverAd();
 	}
 
 	[Fact]
@@ -42,6 +44,8 @@ public class AdsTests : GameTest {
 			shown.Add(Count("shows interstitial"));
 		}
 		Assert.Equal(new[] { 0, 0, 0, 0, 1, 1, 1, 1, 1, 2 }, shown);
+		AdsManager.instance.MapAdCount = 0;
+		AdsManager.CheckShowAdMap();
 		RateUsScript.instance.Show();
 		AdsManager.CheckShowAdMap();
 		Host.Frame(0.6f);
