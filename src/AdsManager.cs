@@ -19,7 +19,7 @@ public class AdsManager : MonoBehaviour {
 	private static int toggleAd = 0;
 	public int GameAdCount, MapAdCount, AdsCompanyConfig;
 	
-	private float timeCounterA = 0, timeCounterB = 0;
+	private float applovinCheckTime = 0, chartboostCheckTime = 0;
 	private bool applovinVideoReady, chartboostVideoReady;
 		
 	void Awake(){
@@ -44,16 +44,16 @@ public class AdsManager : MonoBehaviour {
  	/// ready, until a show clears the flag.
  	/// </summary>
  	void Update(){
-	 	if(!applovinVideoReady && Time.time - timeCounterA > 5){
+	 	if(!applovinVideoReady && Time.time - applovinCheckTime > 5){
  			applovinVideoReady = AppLovin.IsIncentInterstitialReady();
- 			timeCounterA = Time.time;
+ 			applovinCheckTime = Time.time;
  			if(!applovinVideoReady){
  				AppLovin.LoadRewardedInterstitial();
  			}
  		}
- 		if(!chartboostVideoReady && Time.time - timeCounterB > 5){
+ 		if(!chartboostVideoReady && Time.time - chartboostCheckTime > 5){
  			chartboostVideoReady = Chartboost.hasRewardedVideo( CBLocation.Default );
- 			timeCounterB = Time.time;
+ 			chartboostCheckTime = Time.time;
  			if(!chartboostVideoReady){
  				Chartboost.cacheRewardedVideo( CBLocation.Default );
  			}
@@ -242,7 +242,7 @@ public class AdsManager : MonoBehaviour {
 	/// <summary>
 	/// Chartboost completion grants the reward, then the next video is cached 2 seconds later.
 	/// </summary>
-	private void OnVideoShowen(CBLocation a, int i){
+	private void OnVideoShowen(CBLocation location, int reward){
 		if(OnFinish != null){
 			OnFinish();
 		}
