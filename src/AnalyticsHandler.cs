@@ -90,8 +90,8 @@ public class AnalyticsHandler : MonoBehaviour {
         form.AddField("VER", (verCode));  
         form.AddField("SUP", (realStartUp ? 1 : 0));  
 
-        WWW nForm = new WWW(url, form);  //Start web request
- 		StartCoroutine(ServerCall(nForm, onstartUp, null));
+        WWW request = new WWW(url, form);  //Start web request
+ 		StartCoroutine(ServerCall(request, onstartUp, null));
 	}
 	
 	/// <summary>
@@ -130,30 +130,30 @@ public class AnalyticsHandler : MonoBehaviour {
 					CrossPromotion.instance.CPdatas.Clear();
 					
 					for(int j = 0; j < CPData.Count; j++){
-						CPdata dta = new CPdata();
-						dta.package = CPData[j]["PID"] ;
-						dta.installpriority = int.Parse(CPData[j]["INSTP"]);
-						dta.cppriority = int.Parse(CPData[j]["CPP"]);
-						CrossPromotion.instance.CPdatas.Add(dta);
+						CPdata entry = new CPdata();
+						entry.package = CPData[j]["PID"] ;
+						entry.installpriority = int.Parse(CPData[j]["INSTP"]);
+						entry.cppriority = int.Parse(CPData[j]["CPP"]);
+						CrossPromotion.instance.CPdatas.Add(entry);
 					}
 				}
 				
 				// Positional array: 11 is the rate-reward time, 12 the phrases, 13 the ad
 				// intervals, 14 the ad config, 15 the offer gap, 16 IAP on.
 				if(subArr[0] == "R"){
- 					JSONArray CPData = 	JSON.Parse(subArr[1]).AsArray;
-					RewardRateActive = int.Parse(CPData[11]) > 0;
-					RewardRateTime = int.Parse(CPData[11]);
-					RateUsPhrases = CPData[12].ToString().Split(',');
+ 					JSONArray settings = 	JSON.Parse(subArr[1]).AsArray;
+					RewardRateActive = int.Parse(settings[11]) > 0;
+					RewardRateTime = int.Parse(settings[11]);
+					RateUsPhrases = settings[12].ToString().Split(',');
 					
 					// Two digits pack both intervals: 25 gives a game-over ad every 2 and a map ad
 					// every 5.
-					AdsManager.instance.GameAdCount = int.Parse(CPData[13]) / 10;
-					AdsManager.instance.MapAdCount = int.Parse(CPData[13]) % 10;
-					AdsManager.instance.AdsCompanyConfig = int.Parse(CPData[14]);
+					AdsManager.instance.GameAdCount = int.Parse(settings[13]) / 10;
+					AdsManager.instance.MapAdCount = int.Parse(settings[13]) % 10;
+					AdsManager.instance.AdsCompanyConfig = int.Parse(settings[14]);
 					
-					minutesToNextOffer = int.Parse(CPData[15]);
-					activeIap = int.Parse(CPData[16]) > 0;
+					minutesToNextOffer = int.Parse(settings[15]);
+					activeIap = int.Parse(settings[16]) > 0;
 					for(int k = 0; k < RateUsPhrases.Length; k++){
  						// ToString on the JSON node keeps quote marks, which are stripped here.
  						RateUsPhrases[k] = RateUsPhrases[k].Replace("\"", string.Empty);
@@ -193,8 +193,8 @@ public class AnalyticsHandler : MonoBehaviour {
         form.AddField("LVL", (levelId));
         form.AddField("WIN", (win));  
  
-        WWW nForm = new WWW(url, form);  //Start web request
-        StartCoroutine(ServerCall(nForm));
+        WWW request = new WWW(url, form);  //Start web request
+        StartCoroutine(ServerCall(request));
 	}
 	
 	public void ClickedCP(string id){
@@ -214,8 +214,8 @@ public class AnalyticsHandler : MonoBehaviour {
         form.AddField("PID", (pId));  
         form.AddField("AID", (aId));  
  
-        WWW nForm = new WWW(url, form);  //Start web request
-        StartCoroutine(ServerCall(nForm, startupdata));
+        WWW request = new WWW(url, form);  //Start web request
+        StartCoroutine(ServerCall(request, startupdata));
 	}
 	
 	public bool ShowRewardRate(){
