@@ -200,22 +200,19 @@ public class AnalyticsHandler : MonoBehaviour {
 	public void ClickedCP(string id){
 		
 	
-		string pId = id;
 		string aId = GetAndroidId();
 		
-		Action<string> startupdata = data => {
-		};
 		//form an url
    		string relativeUrl = "on_click_ad.php";
    		string url = baseUrl + "bbls/" + relativeUrl;  //Final destination url
         WWWForm form = new WWWForm(); //new form
 		
 		form.AddField("GID", (int)(ProjectSelector.instance.CurrentGameType));
-        form.AddField("PID", (pId));  
+        form.AddField("PID", (id));  
         form.AddField("AID", (aId));  
  
         WWW request = new WWW(url, form);  //Start web request
-        StartCoroutine(ServerCall(request, startupdata));
+        StartCoroutine(ServerCall(request));
 	}
 	
 	public bool ShowRewardRate(){
