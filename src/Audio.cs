@@ -41,7 +41,7 @@ public class Audio : MonoBehaviour
 
 	void Start ()
 	{
-		Mute = PlayerPrefs.GetInt ("mute") == 1 ? true : false;
+		Mute = PlayerPrefs.GetInt ("mute") == 1;
 		if (GameMusic != null) {
 			if (!Mute) {
 				GameMusic.Play ();

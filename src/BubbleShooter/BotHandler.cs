@@ -102,7 +102,7 @@ namespace BubbleShooter
             for (int i = 0; i <= devisions; i++)
             {
                 // Work out the x offset based on our stepped value
-                float x = stepLeft + (stepRight - stepLeft) * ((float)i / (float)devisions);
+                float x = stepLeft + (stepRight - stepLeft) * ((float)i / devisions);
 
                 //new position to calculate shot
                 Vector3 end = new Vector3(x, startY, startZ);
